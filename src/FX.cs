@@ -1,0 +1,45 @@
+using UnityEngine;
+
+using System;
+public class FX : MonoBehaviour
+{
+    [SerializeField] private float Max;
+    [SerializeField] private float Min;
+    [SerializeField] private bool _trigger;
+    public bool trigger
+    {
+        get{
+            return _trigger;
+        }
+        set{
+            if(_trigger != value ||SaveManager.gameOver){
+                _trigger = value;
+                startTime = Time.time;
+            }
+        }
+    }
+    
+    public static event EventHandler FXEnd;
+    private float duration = 2f;
+    private float startTime = -2f;
+    public void Update()
+    {
+        float t = (Time.time - startTime) / duration;
+        
+        float currentAlpha = 0;
+
+        if (trigger)
+        {
+            currentAlpha = Mathf.SmoothStep(Min, Max, t);
+        }
+        else
+        {
+            currentAlpha = Mathf.SmoothStep(Max, Min,t);
+        }
+       
+        if(Max - currentAlpha <= 0.1f)
+            FXEnd(this,EventArgs.Empty);
+       
+        transform.localScale = new Vector3(currentAlpha, currentAlpha, currentAlpha);
+    }
+}
