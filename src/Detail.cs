@@ -111,6 +111,7 @@ public class Detail : MonoBehaviour
                 Debug.Log("????????"+currentData.gearName);
                 adskind = "replace";
                 UIManager.instance.OpenPopoverView("资金不足\n\n可向神秘力量请求帮助","免除花费","免资金",ADS);
+                return;
             }
             else
             {

@@ -51,10 +51,10 @@ public class Gear : MonoBehaviour
         {
            
             MyVal.Restart();
+            data = value;
             ero = 0;
             gearValue = 0;
             gearCost = 0;
-            data = value;
             TM.color = colors[data.gearKind.GetHashCode()];
             GetComponent<SpriteRenderer>().material.SetColor("_MainColor", colors[data.gearKind.GetHashCode()]);
         }

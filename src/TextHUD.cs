@@ -7,6 +7,7 @@ using UnityEngine.UI;
 public enum TextKind
 {
     normal,
+    lasting = normal,
     up,
     down
 }
