@@ -48,13 +48,15 @@ while (!Player.quit && (line = Console.ReadLine()) != null)
 }
 
 // An object on screen: active, and not moved off it by an animator's clip.
-static GameObject On(string name) => Player.objects.FirstOrDefault(g => g.name == name && g.activeInHierarchy && Shown(g));
+static GameObject On(string name) => Player.objects.FirstOrDefault(g => g.name == name && OnScreen(g));
+
+static bool OnScreen(GameObject g) => g.activeInHierarchy && Shown(g);
 
 static bool Shown(GameObject g) => (g.GetComponent<Animator>()?.shown ?? true) && (g.transform.parent == null || Shown(g.transform.parent.gameObject));
 
 static void Print()
 {
-    foreach (var g in Player.objects.Where(g => g.activeInHierarchy && Shown(g)))
+    foreach (var g in Player.objects.Where(OnScreen))
         foreach (var text in g.components.Select(c => (c as Text)?.text ?? (c as TextMesh)?.text).Where(t => !string.IsNullOrEmpty(t)))
             Console.WriteLine(g.name + ": " + text.Replace("\n", "\\n"));
     foreach (var clip in Player.played) Console.WriteLine("sound: " + clip);

@@ -83,11 +83,12 @@ public class GameManager : MonoBehaviour
         if (produceVal.End())
         {
             produceVal.Restart();
-            if (Level() > 0)
+            int level = Level();
+            if (level > 0)
             {
                 Cargo newCargo = Instantiate(cargo).GetComponent<Cargo>();
                 newCargo.transform.position = belt.transform.position;
-                newCargo.level = Level();
+                newCargo.level = level;
                 Belt.goods.Add(newCargo);
             }
         }

@@ -377,7 +377,7 @@ namespace UnityEngine
             foreach (var m in Running())
                 if (!m.started) { m.started = true; Send(m, "Start"); }
             Each("FixedUpdate");
-            var colliders = objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<BoxCollider2D>()).ToList();
+            var colliders = Live<BoxCollider2D>();
             var now = new HashSet<(BoxCollider2D, BoxCollider2D)>();
             for (int i = 0; i < colliders.Count; i++)
                 for (int j = i + 1; j < colliders.Count; j++)
@@ -386,8 +386,7 @@ namespace UnityEngine
                 if (!now.Contains((a, b)) && a && b) { Send(a.gameObject, "OnTriggerExit2D", b); Send(b.gameObject, "OnTriggerExit2D", a); }
             touching = now;
             Each("Update");
-            foreach (var g in objects.Where(g => g.activeInHierarchy).ToList())
-                foreach (var a in g.components.OfType<Animator>()) a.Tick();
+            foreach (var a in Live<Animator>()) a.Tick();
             Input.touches.Clear();
             Input.keys.Clear();
             foreach (var o in destroying.ToList()) DestroyNow(o);
@@ -399,8 +398,10 @@ namespace UnityEngine
             Load(build);
         }
 
-        static List<MonoBehaviour> Running() =>
-            objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(m => m.enabled && m.awake).ToList();
+        // The components of that type on the active objects, as the frame begins that phase.
+        static List<T> Live<T>() => objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).ToList();
+
+        static List<MonoBehaviour> Running() => Live<MonoBehaviour>().Where(m => m.enabled && m.awake).ToList();
 
         static void Each(string message)
         {
