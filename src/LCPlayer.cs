@@ -42,12 +42,13 @@ public class LCManager
         {  user = new LCUser();
             user.Username = userName;
 
-            user.Password = "12345"; // 设置密码
+            user.Password = System.Guid.NewGuid().ToString("N"); // 设置密码：每个账号各自的随机密码
 
             user["gender"] = "secret";  // 其他字段
 
             // 执行注册操作
             await user.SignUp();
+            PlayerPrefs.SetString("password", user.Password);
             UIManager.errorCode = 1;
         }
         catch (LCException e)
@@ -59,7 +60,8 @@ public class LCManager
     public async void LogIn(){
         try{
             Debug.Log(PlayerPrefs.GetString("userName"));
-            user = await LCUser.Login(PlayerPrefs.GetString("userName"), "12345");
+            // 早先注册的账号用的是固定密码 12345
+            user = await LCUser.Login(PlayerPrefs.GetString("userName"), PlayerPrefs.GetString("password", "12345"));
         }
         catch (LCException e)
         {

@@ -76,7 +76,6 @@ public class RankBoard : SerializedMonoBehaviour
     public async void DownLoad_Player()
     {   
  
-         PlayerRankData.Clear();
             // 创建 Leaderboard 对象
            var leaderboard = LCLeaderboard.CreateWithoutData("playerWealth","_User");
             // 获得用户
@@ -92,6 +91,7 @@ public class RankBoard : SerializedMonoBehaviour
                 null,
                 null
                 );
+            PlayerRankData.Clear();
             foreach (var rawRanking in results)
             {   
                 var rankData = new RankData(rawRanking.User.Username, rawRanking.Rank, rawRanking.Value);
@@ -102,7 +102,6 @@ public class RankBoard : SerializedMonoBehaviour
 
     public async void DownLoad_Rank()
     {
-        Rank.Clear();
         var leaderboard = LCLeaderboard.CreateWithoutData("playerWealth", "_User");
         var results = await leaderboard.GetResults(
                 -1,
@@ -114,6 +113,7 @@ public class RankBoard : SerializedMonoBehaviour
             );
         // 获得排名
         // 获得对应排名的用户的昵称
+        Rank.Clear();
         foreach (var rawRanking in results)
         {
             var rankData = new RankData(rawRanking.User.Username, rawRanking.Rank, rawRanking.Value);

@@ -1,6 +1,6 @@
 // Stand-in for the LeanCloud SDK (LeanCloud, LeanCloud.Storage), the game's backend for sign-up and the leaderboard:
 // not the SDK and no server. It keeps users and statistics in leancloud.json in the data folder, in process;
-// its tasks are complete when returned.
+// as a server's would, its replies come later, when the player loop next runs what was posted to it.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -43,20 +43,14 @@ namespace LeanCloud
         public Dictionary<string, string> Users { get; set; } = new();
         public Dictionary<string, Dictionary<string, double>> Statistics { get; set; } = new();
 
-        internal static Task<T> Use<T>(Func<LCStore, T> work)
+        internal static async Task<T> Use<T>(Func<LCStore, T> work)
         {
+            await Task.Yield();
             var file = Path.Combine(UnityEngine.Application.persistentDataPath, "leancloud.json");
-            try
-            {
-                var store = File.Exists(file) ? JsonSerializer.Deserialize<LCStore>(File.ReadAllText(file)) : new LCStore();
-                var result = work(store);
-                File.WriteAllText(file, JsonSerializer.Serialize(store));
-                return Task.FromResult(result);
-            }
-            catch (Exception e)
-            {
-                return Task.FromException<T>(e);
-            }
+            var store = File.Exists(file) ? JsonSerializer.Deserialize<LCStore>(File.ReadAllText(file)) : new LCStore();
+            var result = work(store);
+            File.WriteAllText(file, JsonSerializer.Serialize(store));
+            return result;
         }
     }
 }

@@ -231,7 +231,7 @@ namespace UnityEngine
 
         static void Write() => File.WriteAllText(file, JsonSerializer.Serialize(prefs));
         public static bool HasKey(string key) => Prefs.ContainsKey(key);
-        public static string GetString(string key) => Prefs.GetValueOrDefault(key, "");
+        public static string GetString(string key, string defaultValue = "") => Prefs.GetValueOrDefault(key, defaultValue);
         public static float GetFloat(string key) => float.Parse(Prefs.GetValueOrDefault(key, "0"), CultureInfo.InvariantCulture);
         public static void SetString(string key, string value) { Prefs[key] = value; Write(); }
         public static void SetFloat(string key, float value) => SetString(key, value.ToString(CultureInfo.InvariantCulture));
@@ -357,6 +357,8 @@ namespace UnityEngine
         internal static bool loading, reload;
         static Action build;
         static HashSet<(BoxCollider2D, BoxCollider2D)> touching = new();
+        // Continuations of awaited tasks, run each frame before Update.
+        static readonly Queue<Action> posted = new();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new();
 
         // Builds the scene with the host's code, then wakes it as a scene load does, in creation order.
@@ -385,6 +387,7 @@ namespace UnityEngine
             foreach (var (a, b) in touching)
                 if (!now.Contains((a, b)) && a && b) { Send(a.gameObject, "OnTriggerExit2D", b); Send(b.gameObject, "OnTriggerExit2D", a); }
             touching = now;
+            while (posted.Count > 0) Run(posted.Dequeue());
             Each("Update");
             foreach (var a in Live<Animator>()) a.Tick();
             Input.touches.Clear();
@@ -464,7 +467,7 @@ namespace UnityEngine
         // Runs what an async void method posts (its exception) in the loop, as Unity's context does.
         class LoopContext : SynchronizationContext
         {
-            public override void Post(SendOrPostCallback d, object state) => Run(() => d(state));
+            public override void Post(SendOrPostCallback d, object state) => posted.Enqueue(() => d(state));
         }
     }
 }

@@ -53,5 +53,6 @@ public class BoardTests
         game.Do("click Close");
         game.Do("click Rank");
         Assert.Contains($"NameMy: bob\nRankMy: 1\nScoreMy: {best}", game.Screen);
+        Assert.DoesNotContain("Name2", game.Screen);
     }
 }

@@ -30,7 +30,14 @@ public class StartTests
             Assert.DoesNotContain("Confirm", game.Do("click Confirm"));
             data = game.Data;
         }
-        // another player, on the same backend
+        var store = Path.Combine(data, "leancloud.json");
+        File.WriteAllText(store, File.ReadAllText(store).Replace("\"Statistics\":{}", "\"Statistics\":{\"playerWealth\":{\"bob\":500}}"));
+        using (var again = new Game(data))
+            Assert.Contains("NameMy: bob", again.Do("click Rank"));
+        // another player, on the same backend: knowing the name is not enough to log in as bob
+        File.WriteAllText(Path.Combine(data, "prefs.json"), """{"userName":"bob"}""");
+        using (var impostor = new Game(data))
+            Assert.DoesNotContain("NameMy", impostor.Do("click Rank"));
         File.Delete(Path.Combine(data, "prefs.json"));
         using var other = new Game(data);
         other.Do("type Name bob");
