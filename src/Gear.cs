@@ -101,10 +101,9 @@ public class Gear : MonoBehaviour
                     string text = string.Format("‘{0}’已损坏\n但这并不是问题，只需再次更换就好\n您在该零件上耗费了 {1} 的财富\n该零件总共为您创造了 {2} 的价值\n您总共榨取了 {3} 的财富",
                         data.gearName, gearCost, gearValue, gearValue - gearCost);
 
-                    UIManager.Confirm action = new UIManager.Confirm(Onvideo);
                     gearDataTmp = data;
          
-                    UIManager.instance.OpenPopoverView(text,"修复零件","修复齿轮", action);
+                    UIManager.instance.OpenPopoverView(text,"修复零件","修复齿轮", Onvideo);
                     _data = GameManager.instance.EmptyGear;
                     
                     canRotate = false;

@@ -138,9 +138,8 @@ public class MarketView : MonoBehaviour
     {
         MusicManager.instance.Play("点击");
         // Onvideo is passed to the popover as its confirm callback.
-        UIManager.Confirm con = new UIManager.Confirm(Onvideo);
         UIManager.instance.OpenPopoverView("神秘力量介入,免除花费",
-           "观看", "免资金", con);
+           "观看", "免资金", Onvideo);
     }
 
     public void Onvideo()

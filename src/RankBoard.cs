@@ -94,9 +94,7 @@ public class RankBoard : SerializedMonoBehaviour
             PlayerRankData.Clear();
             foreach (var rawRanking in results)
             {   
-                var rankData = new RankData(rawRanking.User.Username, rawRanking.Rank, rawRanking.Value);
-
-                PlayerRankData.Add(rankData);
+                PlayerRankData.Add(new RankData(rawRanking.User.Username, rawRanking.Rank, rawRanking.Value));
             }
     }
 
@@ -116,9 +114,7 @@ public class RankBoard : SerializedMonoBehaviour
         Rank.Clear();
         foreach (var rawRanking in results)
         {
-            var rankData = new RankData(rawRanking.User.Username, rawRanking.Rank, rawRanking.Value);
-
-            Rank.Add(rankData);
+            Rank.Add(new RankData(rawRanking.User.Username, rawRanking.Rank, rawRanking.Value));
         }
         
     }

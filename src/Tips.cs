@@ -6,8 +6,7 @@ public class Tips : MonoBehaviour
     public void trigger()
     {
         // Every capital N becomes a line break, so the tip text cannot show a literal N.
-        string t = text.Replace("N", "\n");
         //弹出
-        UIManager.instance.OpenPopoverView(t, null);
+        UIManager.instance.OpenPopoverView(text.Replace("N", "\n"), null);
     }
 }
