@@ -26,20 +26,20 @@ public class FX : MonoBehaviour
     {
         float t = (Time.time - startTime) / duration;
         
-        float currentAlpha = 0;
+        float currentScale = 0;
 
         if (trigger)
         {
-            currentAlpha = Mathf.SmoothStep(Min, Max, t);
+            currentScale = Mathf.SmoothStep(Min, Max, t);
         }
         else
         {
-            currentAlpha = Mathf.SmoothStep(Max, Min,t);
+            currentScale = Mathf.SmoothStep(Max, Min,t);
         }
        
-        if(Max - currentAlpha <= 0.1f)
+        if(Max - currentScale <= 0.1f)
             FXEnd(this,EventArgs.Empty);
        
-        transform.localScale = new Vector3(currentAlpha, currentAlpha, currentAlpha);
+        transform.localScale = new Vector3(currentScale, currentScale, currentScale);
     }
 }

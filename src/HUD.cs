@@ -90,13 +90,13 @@ public class HUD : MonoBehaviour
         }
         
         
-            foreach (var ss in texts)
+            foreach (var pair in texts)
             {   
-                if(ss.Value.kind == TextKind.lasting)                
-                    ss.Value.transform.position = Camera.main.WorldToScreenPoint(ss.Key.position);
+                if(pair.Value.kind == TextKind.lasting)                
+                    pair.Value.transform.position = Camera.main.WorldToScreenPoint(pair.Key.position);
                 else
                 {
-                    ss.Value.transform.position = ss.Key.position;
+                    pair.Value.transform.position = pair.Key.position;
                 }
                     
             }
