@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Job 18, in the test's own process: the HUD's floating texts.
+// The HUD's floating texts, in the test's own process.
 public class HudTests
 {
     [Fact]
